@@ -1,0 +1,86 @@
+using UnityEngine;
+
+namespace Com.Drasara.DwarfRush.Model.VkPlatform {
+    internal class VkPlatformManager {
+
+        public static VkPlatformManager Instance { get; private set; }
+
+        public event VkPlatformDelegate OnPlatformAnswerCome;
+
+        private IVkPlatform _platform;
+
+        private bool IsCurrentPlatformSupported {
+            get {
+                return _platform != null;
+            }
+        }
+
+        public static void Initialise()
+        {
+            if (Instance == null) {
+                Instance = new VkPlatformManager();
+            }
+        }
+
+        private VkPlatformManager()
+        {
+            // Always creates the Android bridge, whatever the running platform, so _platform is
+            // only null if that component cannot be found.
+            CreatePlatform<AndroidVkPlatform>();
+        }
+
+        private void CreatePlatform<PlatformT>() where PlatformT : IVkPlatform
+        {
+            System.Type classType = typeof(PlatformT);
+
+            // Adds the component to a new GameObject, so PlatformT must be a MonoBehaviour type as
+            // well as an IVkPlatform.
+            GameObject platformObject = new GameObject(classType.Name, classType);
+
+            _platform = platformObject.GetComponent<IVkPlatform>();
+
+            // Keeps the bridge object alive across scene loads so its answer events keep arriving.
+            Object.DontDestroyOnLoad(platformObject);
+
+            _platform.AnswerComeEvent += OnPlatformAnswerComeEvent;
+        }
+
+        /// <summary>
+        /// Re-raises platform answers so listeners subscribe once here rather than to the bridge
+        /// object.
+        /// </summary>
+        private void OnPlatformAnswerComeEvent(VKPlatformAnswer answer)
+        {
+            if (OnPlatformAnswerCome != null) {
+                OnPlatformAnswerCome(answer);
+            }
+        }
+
+        public void SetBaseParameters(VkPlatformBaseParams baseParams)
+        {
+            if (!IsCurrentPlatformSupported) {
+                ShowUnsupportedMessage();
+
+                return;
+            }
+
+            _platform.SetBaseParameters(baseParams);
+        }
+
+        public void Show()
+        {
+            if (!IsCurrentPlatformSupported) {
+                ShowUnsupportedMessage();
+
+                return;
+            }
+
+            _platform.Show();
+        }
+
+        private void ShowUnsupportedMessage()
+        {
+            Debug.LogWarning("VkPlatform. Sorry, current platform is not supported");
+        }
+    }
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+
+ public class Mover : MonoBehaviour
+{
+    public enum MoveMode : byte { local = 0, global };
+    public MoveMode moveMode;
+    public Transform moveTransform;         //要移动的对象们
+    
+    public Vector3 movePosition;             //要移动的目标点
+    public float speed = 1;             //移动速度
+
+    
+
+
+    void Awake()
+    {
+        if (!moveTransform)
+        {
+            moveTransform = transform;
+        }
+
+        // Target defaults to the current position, so the first Update disables the component
+        // unless movePosition is set first.
+        movePosition = moveMode == MoveMode.local ? moveTransform.localPosition : moveTransform.position;
+    }
+
+    void Update()
+    {
+        //取当前坐标
+        var pos = moveMode == MoveMode.local ? moveTransform.localPosition : moveTransform.position;
+        if (pos.x == movePosition.x && pos.y == movePosition.y)
+        {
+            enabled = false;
+            return;
+        }
+        //偏移正负判断
+
+        var isarrowX = movePosition.x - pos.x >= 0;
+        var isarrowY = movePosition.y - pos.y >= 0;
+
+        // z stays zero; it is never copied from pos.
+        var changePos = Vector3.zero;
+
+        changePos.x = pos.x + (Time.deltaTime * speed) * (isarrowX ? 1 : -1);
+        changePos.y = pos.y + (Time.deltaTime * speed) * (isarrowY ? 1 : -1);
+        // Clamp at the target so a step never overshoots, letting the exact equality check stop
+        // movement.
+        changePos.x = isarrowX ? changePos.x > movePosition.x ? movePosition.x : changePos.x : changePos.x < movePosition.x ? movePosition.x : changePos.x;
+        changePos.y = isarrowY ? changePos.y > movePosition.y ? movePosition.y : changePos.y : changePos.y < movePosition.y ? movePosition.y : changePos.y;
+
+        if (moveMode == MoveMode.local)
+        {
+            moveTransform.localPosition = changePos;
+        }
+        else
+        {
+            moveTransform.position = changePos;
+        }
+    }
+}
