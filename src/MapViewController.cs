@@ -250,8 +250,7 @@ public class MapViewController : MonoBehaviour
             yield return null;
         }
 
-        // This moves the map controller's own transform to the island, not the key.
-        transform.position = island.transform.position;
+        keyTrans.position = island.transform.position;
 
         while (keyAnimation.IsPlaying(hideKeyAnimName))
             yield return null;
@@ -434,7 +433,7 @@ public class MapViewController : MonoBehaviour
 
     #region Moving to specified island by id
 
-    public void MoveToIsland(int islandId, bool isScrolling, Action callback)
+    public void MoveToIsland(int islandId, bool isScrolling, Action callback = null)
     {
         for (int i = 0; i < islandViewControllers.Length; i++)
         {

@@ -1,0 +1,9 @@
+namespace Com.Drasara.DwarfRush.Model.VkPlatform {
+    internal interface IVkPlatform {
+        event VkPlatformDelegate AnswerComeEvent;
+
+        void SetBaseParameters(VkPlatformBaseParams baseParams);
+
+        void Show();
+    }
+}

@@ -1,0 +1,3 @@
+namespace Com.Drasara.DwarfRush.Model.VkPlatform {
+    public delegate void VkPlatformDelegate(VKPlatformAnswer answer);
+}

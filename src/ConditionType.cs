@@ -1,0 +1,6 @@
+public enum ConditionType
+{
+    ScorePoints,
+    ScoreTime,
+    StoneGemAdd
+}

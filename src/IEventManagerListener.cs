@@ -1,0 +1,6 @@
+public interface IEventManagerListener
+{
+    void BlockActivity();
+
+    void UnblockActivity();
+}

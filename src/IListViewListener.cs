@@ -1,0 +1,4 @@
+public interface IListViewListener
+{
+    void OnItemInPositionVisible(int position, ListViewElement viewElement);
+}

@@ -1,0 +1,4 @@
+public interface IPlayerStateListener
+{
+    void OnIslandOpened(bool justOpened);
+}

@@ -1,0 +1,6 @@
+public class MemoryGameCard
+{
+    public bool isFaceDown { get; set; }
+
+    public int cardIndex { get; set; }
+}
