@@ -14,15 +14,15 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
         Scene.Build();
-        LevelLoaderUIController loader = GUIManager.instance.levelLoader;
-        do
+        Animation loader = GUIManager.instance.levelLoader.cachedAnimation;
+        for (int frame = 0; frame < 60 && !loader.IsPlaying("LoaderHide"); frame++)
         {
             Engine.PlayFrames(1, Scene.FRAME);
         }
-        while (Manager.instance.GetComponent<MapManager>() == null || loader.cachedAnimation.isPlaying);
 
         MapViewController map = Manager.instance.GetComponent<MapManager>().map;
-        Console.WriteLine("The map is open; the loader played its hide clip.");
+        Console.WriteLine("The map is open; the loader plays its hide clip: {0}", loader.IsPlaying("LoaderHide"));
+        Engine.PlayFrames(60, Scene.FRAME);
         foreach (IslandViewController island in map.islandViewControllers)
         {
             Console.WriteLine("Island {0} at {1}: {2}", island.islandKey, Show(island.transform.localPosition),

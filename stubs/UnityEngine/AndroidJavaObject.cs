@@ -8,12 +8,10 @@ namespace UnityEngine
     {
         public static readonly List<AndroidJavaObject> created = new List<AndroidJavaObject>();
 
-        public readonly string className;
         public readonly List<KeyValuePair<string, object[]>> calls = new List<KeyValuePair<string, object[]>>();
 
         public AndroidJavaObject(string className, params object[] args)
         {
-            this.className = className;
             created.Add(this);
         }
 

@@ -1,13 +1,11 @@
-// Stand-in for the Unity engine: a sprite cut from a texture.
+// Stand-in for the Unity engine: a sprite cut from a texture; nothing is drawn.
 namespace UnityEngine
 {
     public class Sprite : Object
     {
-        public Texture2D texture { get; private set; }
-
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
         {
-            return new Sprite { texture = texture };
+            return new Sprite();
         }
     }
 }
