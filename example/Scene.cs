@@ -18,7 +18,7 @@ public static class Scene
     /// Loads a new scene with the cameras, the loader and the object that carries the managers,
     /// and registers the prefabs. The game starts on the first frame played.
     /// </summary>
-    public static GameObject Build()
+    public static void Build()
     {
         Engine.LoadScene();
 
@@ -44,8 +44,6 @@ public static class Scene
         manager.mapCamera = mapCamera;
         manager.fxCamera = fxCamera;
         managers.GetComponent<GUIManager>().levelLoader = loaderController;
-
-        return managers;
     }
 
     public static GameObject Child(GameObject parent, string name, params Type[] components)

@@ -77,7 +77,7 @@ namespace UnityEngine
 
         internal override void Tick(float deltaTime)
         {
-            foreach (AnimationState state in mStates.ToArray())
+            foreach (AnimationState state in mStates)
             {
                 if (!state.playing)
                 {
