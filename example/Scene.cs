@@ -21,6 +21,8 @@ public static class Scene
     public static void Build()
     {
         Engine.LoadScene();
+        // The game runs as its Android build, the one that the VK platform's Java plug-in is for.
+        Application.platform = RuntimePlatform.Android;
 
         GameObject level = Engine.RegisterPrefab(LEVEL_PREFAB, BuildLevel);
         Engine.RegisterPrefab(MAP_PREFAB, () => BuildMap(level));

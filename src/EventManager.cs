@@ -17,6 +17,11 @@ public class EventManager : MonoBehaviour
         mListeners.Add(listener);
     }
 
+    public void RemoveListener(IEventManagerListener listener)
+    {
+        mListeners.Remove(listener);
+    }
+
     public void BlockActivity()
     {
         foreach (IEventManagerListener listener in mListeners.ToArray())

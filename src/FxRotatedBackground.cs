@@ -70,7 +70,7 @@ public class FxRotatedBackground : MonoBehaviour
 
                 if(backAnimation.IsPlaying(showAnimationName))
                 {
-                    backAnimation.Play(showAnimationName);
+                    backAnimation.Stop(showAnimationName);
                 }
 
                 // A later show clears this flag, which tells OnHiding the hide was cancelled.
@@ -97,6 +97,12 @@ public class FxRotatedBackground : MonoBehaviour
             // Resets the backing field so the setter does not bail out on an equal value.
             _isShowed = false;
             isShowed = true;
+        }
+        else if(onHideProccessing)
+        {
+            // A hide cut off by a parent's deactivation plays again, then deactivates this object.
+            backAnimation.Play(hideAnimationName);
+            StartCoroutine(OnHiding());
         }
     }
 

@@ -38,7 +38,7 @@ public class MapBackgroundController : MonoBehaviour
 
         // Distance used to scale the fade. Example: center 0 and delta 10 give a distance of 10,
         // so a secondary layer 4 units from center gives main alpha 0.4 and secondary alpha 0.6.
-        mDistance = Mathf.Abs(deltaAlpha) - Mathf.Abs(yPositionCenter);
+        mDistance = Mathf.Abs(deltaAlpha);
     }
 
     private void Update()
@@ -87,8 +87,11 @@ public class MapBackgroundController : MonoBehaviour
                 // without a fade.
                 if (pos == yPositionCenter)
                 {
+                    mMainRenderer.gameObject.SetActive(false);
                     mMainRenderer = backgrounds[i];
                     mMainTransform = transformsInCheck[i];
+                    mMainRenderer.gameObject.SetActive(true);
+                    CheckAlpha();
                     break;
                 }
 

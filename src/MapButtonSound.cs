@@ -35,9 +35,8 @@ public class MapButtonSound : MonoBehaviour
             NGUITools.PlaySound(audioClip, volume, pitch);
         }
 
-        // The flag is set back to true on release rather than false, so the next release counts as
-        // a click until a drag is seen.
-        mDragNotStarted = true;
+        // The release is heard once: OnMouseUpAsButton, which follows, plays nothing for it.
+        mDragNotStarted = false;
     }
 
     void OnMouseDrag()
@@ -51,11 +50,11 @@ public class MapButtonSound : MonoBehaviour
     }
 
     /// <summary>
-    /// OnMouseUp and this handler both play the sound on one click.
+    /// Plays only for a release that OnMouseUp has not heard, and not after a drag.
     /// </summary>
     void OnMouseUpAsButton()
     {
-        if (trigger == Trigger.OnClick)
+        if (mDragNotStarted && trigger == Trigger.OnClick)
         {
              NGUITools.PlaySound(audioClip, volume, pitch);
         }

@@ -41,7 +41,7 @@ public class MapManager : MonoBehaviour, IEventManagerListener, IPlayerStateList
         }
 
         // Listeners are registered before the camera move so island and state updates are not
-        // missed; Destroy removes only the player-state listener.
+        // missed; Destroy removes both.
         PlayerManager.instance.AddStateListener(this);
         EventManager.instance.AddListener(this);
 
@@ -139,11 +139,12 @@ public class MapManager : MonoBehaviour, IEventManagerListener, IPlayerStateList
     }
 
     /// <summary>
-    /// Unsubscribes from player state before destroying the map and this component.
+    /// Unsubscribes from player state and events before destroying the map and this component.
     /// </summary>
     public void Destroy()
     {
         PlayerManager.instance.RemoveStateListener(this);
+        EventManager.instance.RemoveListener(this);
         Destroy(map.gameObject);
         Destroy(this);
     }

@@ -47,6 +47,8 @@ public class MemoryCardViewController : MonoBehaviour
 	{
 		if(model == null)
 		{
+			// Hiding stops the flips, so their queue tickets are dropped with them.
+			mLocalEventManager = new LocalEventManager();
 			gameObject.SetActive(false);
 			return;
 		}

@@ -38,8 +38,8 @@ using UnityEngine;
         var isarrowX = movePosition.x - pos.x >= 0;
         var isarrowY = movePosition.y - pos.y >= 0;
 
-        // z stays zero; it is never copied from pos.
-        var changePos = Vector3.zero;
+        // z is kept from pos; only x and y move.
+        var changePos = pos;
 
         changePos.x = pos.x + (Time.deltaTime * speed) * (isarrowX ? 1 : -1);
         changePos.y = pos.y + (Time.deltaTime * speed) * (isarrowY ? 1 : -1);

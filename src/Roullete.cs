@@ -185,7 +185,7 @@ public class Roullete {
 	public int GetEmptyCellsBefore (int selectedNumber)
 	{
 		int emptyCellsCount = 0;
-		for (int i = selectedNumber - 1; i >= 0 && i < Items.Length && i != selectedNumber; i--) {
+		for (int i = selectedNumber > 0 ? selectedNumber - 1 : Items.Length - 1; i >= 0 && i < Items.Length && i != selectedNumber; i--) {
 			if (Items [i] != null && Items [i].isTaken == false) {
 				break;
 			}

@@ -92,7 +92,10 @@ public class StepParticleController : MonoBehaviour
 
                 if(needDestroy)
                 {
-                    cachedParticleSystem.Stop();
+                    if(cachedParticleSystem != null)
+                    {
+                        cachedParticleSystem.Stop();
+                    }
                     if(cachedAudioSource != null && cachedAudioSource.isPlaying)
                     {
                         // Destruction waits for the sound to end. Destroying now would cut the

@@ -57,6 +57,20 @@ public class CardTests : GameTest
     }
 
     [Fact]
+    public void ACardHiddenInTheMiddleOfItsFlipsFlipsAgainOnceShown()
+    {
+        card.model = new MemoryGameCard();
+        card.ShowCardFace(0.5f);
+        card.ShowCardBack(0.5f);
+
+        card.model = null;
+        card.model = new MemoryGameCard();
+        card.ShowCardBack(0.5f);
+
+        Assert.True(card.anim.IsPlaying("Back"));
+    }
+
+    [Fact]
     public void ACardIsNotHeardWhileSoundIsOff()
     {
         card.model = new MemoryGameCard();

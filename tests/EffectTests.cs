@@ -83,7 +83,7 @@ public class EffectTests : GameTest
     }
 
     [Fact]
-    public void ARotatedBackgroundUnderAnInactiveParentShowsOnceTheParentIsActive()
+    public void ARotatedBackgroundUnderAnInactiveParentShowsOrHidesOnceTheParentIsActive()
     {
         FxRotatedBackground fx = null;
         GameObject parent = Make<Transform>(t =>
@@ -91,6 +91,7 @@ public class EffectTests : GameTest
             fx = Scene.Child(t.gameObject, "Fx", typeof(FxRotatedBackground)).GetComponent<FxRotatedBackground>();
             fx.backAnimation = Scene.Animate(fx.gameObject, "Show", "Hide");
             fx.showAnimationName = "Show";
+            fx.hideAnimationName = "Hide";
         }).gameObject;
         parent.SetActive(false);
 
@@ -99,6 +100,12 @@ public class EffectTests : GameTest
 
         parent.SetActive(true);
         Assert.True(fx.backAnimation.IsPlaying("Show"));
+
+        fx.isShowed = false;
+        parent.SetActive(false);
+        parent.SetActive(true);
+        Play(Scene.CLIP_LENGTH + 0.1f);
+        Assert.False(fx.gameObject.activeSelf);
     }
 }
 
@@ -204,6 +211,7 @@ public class PanelTests : GameTest
 
         button.gameObject.SendMessage("OnMouseDown");
         button.gameObject.SendMessage("OnMouseUp");
+        button.gameObject.SendMessage("OnMouseUpAsButton");
         AudioSource sound = GameObject.Find("NGUITools").GetComponent<AudioSource>();
         Assert.True(sound.isPlaying);
         Assert.Same(button.audioClip, sound.clip);
@@ -213,6 +221,7 @@ public class PanelTests : GameTest
         Input.mousePosition = new Vector3(100f, 115f, 0f);
         button.gameObject.SendMessage("OnMouseDrag");
         button.gameObject.SendMessage("OnMouseUp");
+        button.gameObject.SendMessage("OnMouseUpAsButton");
         Assert.False(sound.isPlaying);
     }
 }

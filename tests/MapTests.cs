@@ -155,6 +155,19 @@ public class MapTests : GameTest
     }
 
     [Fact]
+    public void ADestroyedMapHearsNoMoreEvents()
+    {
+        MapViewController map = OpenMap();
+        Manager.instance.GetComponent<MapManager>().Destroy();
+        Play(0f);
+
+        EventManager.instance.BlockActivity();
+
+        Assert.False(map);
+        Assert.False(map.dragBlocked);
+    }
+
+    [Fact]
     public void OpeningAnIslandMovesTheBlockLineAndRedrawsTheIslands()
     {
         MapViewController map = OpenMap();
@@ -240,6 +253,20 @@ public class MapTests : GameTest
 
         Assert.Equal(0.9f, backgrounds.backgrounds[0].color.a, 3);
         Assert.Equal(0.1f, backgrounds.backgrounds[1].color.a, 3);
+
+        MapBackgroundController shifted = Make<MapBackgroundController>(c =>
+        {
+            c.yPositionCenter = 100f;
+            c.deltaAlpha = 50f;
+            c.backgrounds = new[] { Child<SpriteRenderer>(c), Child<SpriteRenderer>(c) };
+            c.transformsInCheck = new[] { c.backgrounds[0].transform, c.backgrounds[1].transform };
+            c.transformsInCheck[0].position = new Vector3(0f, 100f, 0f);
+            c.transformsInCheck[1].position = new Vector3(0f, 130f, 0f);
+        });
+        Play(0f);
+
+        Assert.Equal(0.6f, shifted.backgrounds[0].color.a, 3);
+        Assert.Equal(0.4f, shifted.backgrounds[1].color.a, 3);
     }
 
     [Fact]

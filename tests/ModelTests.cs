@@ -72,6 +72,7 @@ public class ModelTests
 
         Assert.Equal(2, roullete.GetEmptyCellsBefore(1));
         Assert.Equal(0, roullete.GetEmptyCellsBefore(2));
+        Assert.Equal(1, roullete.GetEmptyCellsBefore(0));
     }
 
     [Fact]

@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 using Com.Drasara.DwarfRush.Model.VkPlatform;
 using SimpleJSON;
@@ -35,6 +38,31 @@ public class VkPlatformTests : GameTest
     }
 
     [Fact]
+    public void TheEditorHasABridgeThatOnlyLogsAndOtherPlatformsAreUnsupported()
+    {
+        int bridges = AndroidJavaObject.created.Count;
+        TextWriter console = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            foreach (RuntimePlatform platform in new[] { RuntimePlatform.LinuxEditor, RuntimePlatform.LinuxPlayer })
+            {
+                Application.platform = platform;
+                ((VkPlatformManager)Activator.CreateInstance(typeof(VkPlatformManager), true)).Show();
+            }
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+
+        Assert.Equal(bridges, AndroidJavaObject.created.Count);
+        Assert.Equal(new[] { "Not supported on editor", "Not supported on editor", "Warning: VkPlatform. Sorry, current platform is not supported" },
+            log.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries));
+    }
+
+    [Fact]
     public void MissingKeysReadAsZeroOrEmptyAndTheParametersRoundTrip()
     {
         Assert.Equal(0.0, new VKPlatformAnswer("{}").moneyRecieved);
@@ -47,5 +75,18 @@ public class VkPlatformTests : GameTest
         VkPlatformBaseParams again = new VkPlatformBaseParams(JSONNode.Parse(groups.ToJSON().ToString()));
         Assert.Equal(new[] { "7", "8" }, again.OtherGroups);
         Assert.Equal(1.5, again.moneyForInvite);
+
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+        comma.NumberFormat.NumberDecimalSeparator = ",";
+        CultureInfo.CurrentCulture = comma;
+        try
+        {
+            Assert.Equal(1.5, new VkPlatformBaseParams(JSONNode.Parse(groups.ToJSON().ToString())).moneyForInvite);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
     }
 }

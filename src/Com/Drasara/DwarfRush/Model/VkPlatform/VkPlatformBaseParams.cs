@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using SimpleJSON;
 
 namespace Com.Drasara.DwarfRush.Model.VkPlatform {
@@ -55,12 +56,11 @@ namespace Com.Drasara.DwarfRush.Model.VkPlatform {
         {
             JSONClass result = new JSONClass();
 
-            // double.ToString uses the current culture, so a comma decimal separator would change
-            // the text sent to the platform.
-            result.Add("money_connect", new JSONData(moneyForConnect.ToString()));
-            result.Add("money_invite", new JSONData(moneyForInvite.ToString()));
-            result.Add("money_join_game_group", new JSONData(moneyForJoinGameGroup.ToString()));
-            result.Add("money_share_on_wall", new JSONData(moneyForShareOnWall.ToString()));
+            // Numbers are written in the invariant culture, with a point, whatever the device's culture.
+            result.Add("money_connect", new JSONData(moneyForConnect.ToString(CultureInfo.InvariantCulture)));
+            result.Add("money_invite", new JSONData(moneyForInvite.ToString(CultureInfo.InvariantCulture)));
+            result.Add("money_join_game_group", new JSONData(moneyForJoinGameGroup.ToString(CultureInfo.InvariantCulture)));
+            result.Add("money_share_on_wall", new JSONData(moneyForShareOnWall.ToString(CultureInfo.InvariantCulture)));
             result.Add("message_share_on_wall", new JSONData(messageShareOnWall));
             result.Add("share_link_photo", new JSONData(shareLinkPhoto));
             result.Add("game_group_id", new JSONData(gameGroupId));

@@ -24,9 +24,13 @@ namespace Com.Drasara.DwarfRush.Model.VkPlatform {
 
         private VkPlatformManager()
         {
-            // Always creates the Android bridge, whatever the running platform, so _platform is
-            // only null if that component cannot be found.
-            CreatePlatform<AndroidVkPlatform>();
+            // The Java bridge on Android and the logging one in the editor; on any other platform
+            // _platform stays null, so the platform is reported as unsupported.
+            if (Application.platform == RuntimePlatform.Android) {
+                CreatePlatform<AndroidVkPlatform>();
+            } else if (Application.isEditor) {
+                CreatePlatform<EditorVkPlatform>();
+            }
         }
 
         private void CreatePlatform<PlatformT>() where PlatformT : IVkPlatform
