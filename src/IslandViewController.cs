@@ -223,7 +223,7 @@ public class IslandViewController : MonoBehaviour
         if (model.isOpen)
         {
             if (islandDraw != null)
-                islandDraw.color = new Color(1f, 1f, 1f, 1f);
+                islandDraw.color = Color.white;
         }
         else
         {

@@ -40,7 +40,7 @@ public class MapViewController : MonoBehaviour
     public float mainScrollCoefficient = 1f;
 
     public Vector3 TopPos = new Vector3(0.0f, 300.0f, 0.0f);
-    public Vector3 BottomPos = new Vector3(0.0f, 0.0f, 0.0f);
+    public Vector3 BottomPos = Vector3.zero;
 
     [HideInInspector]
     public bool dragBlocked = false;
