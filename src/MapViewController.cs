@@ -239,18 +239,17 @@ public class MapViewController : MonoBehaviour
 
         Vector3 p1 = new Vector3(keyTransform.position.x + deviation, transform.position.y, transform.position.z);
         QuadraticBezierCurve positionBezier = new QuadraticBezierCurve(keyTransform.position, p1, island.transform.position, KeyTime, false);
-        Transform keyTrans = keyTransform;
         float timer = 0.0f;
         // The key follows the curve for KeyTime seconds while the hide animation plays at the same
         // time; after that the coroutine waits for the animation to finish.
         while (timer < KeyTime)
         {
-            keyTrans.position = positionBezier.GetValue(timer);
+            keyTransform.position = positionBezier.GetValue(timer);
             timer += Time.deltaTime;
             yield return null;
         }
 
-        keyTrans.position = island.transform.position;
+        keyTransform.position = island.transform.position;
 
         while (keyAnimation.IsPlaying(hideKeyAnimName))
             yield return null;
@@ -305,9 +304,9 @@ public class MapViewController : MonoBehaviour
 
         mDragNotStarted = true;
 
-        float a = mapRoot.localPosition.y;
+        float mapY = mapRoot.localPosition.y;
 
-        if (a > TopPos.y || a < BottomPos.y)
+        if (mapY > TopPos.y || mapY < BottomPos.y)
         {
             StartCoroutine(ToBorder());
         }
