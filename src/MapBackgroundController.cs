@@ -170,19 +170,19 @@ public class MapBackgroundController : MonoBehaviour
     /// </summary>
     private void SearchMainRenderer()
     {
-        float dif = float.MaxValue;
+        float minDistance = float.MaxValue;
 
         for (int i = 0; i < transformsInCheck.Length; i++)
         {
             if (transformsInCheck[i] == null || backgrounds[i] == null)
                 continue;
 
-            float buffer = Mathf.Abs(
+            float distance = Mathf.Abs(
                 transformsInCheck[i].position.y - yPositionCenter);
 
-            if (buffer < dif)
+            if (distance < minDistance)
             {
-                dif = buffer;
+                minDistance = distance;
                 mMainTransform = transformsInCheck[i];
                 mMainRenderer = backgrounds[i];
             }

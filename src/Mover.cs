@@ -35,18 +35,18 @@ using UnityEngine;
         }
         //偏移正负判断
 
-        var isarrowX = movePosition.x - pos.x >= 0;
-        var isarrowY = movePosition.y - pos.y >= 0;
+        var isPositiveX = movePosition.x - pos.x >= 0;
+        var isPositiveY = movePosition.y - pos.y >= 0;
 
         // z is kept from pos; only x and y move.
         var changePos = pos;
 
-        changePos.x = pos.x + (Time.deltaTime * speed) * (isarrowX ? 1 : -1);
-        changePos.y = pos.y + (Time.deltaTime * speed) * (isarrowY ? 1 : -1);
+        changePos.x = pos.x + (Time.deltaTime * speed) * (isPositiveX ? 1 : -1);
+        changePos.y = pos.y + (Time.deltaTime * speed) * (isPositiveY ? 1 : -1);
         // Clamp at the target so a step never overshoots, letting the exact equality check stop
         // movement.
-        changePos.x = isarrowX ? changePos.x > movePosition.x ? movePosition.x : changePos.x : changePos.x < movePosition.x ? movePosition.x : changePos.x;
-        changePos.y = isarrowY ? changePos.y > movePosition.y ? movePosition.y : changePos.y : changePos.y < movePosition.y ? movePosition.y : changePos.y;
+        changePos.x = isPositiveX ? changePos.x > movePosition.x ? movePosition.x : changePos.x : changePos.x < movePosition.x ? movePosition.x : changePos.x;
+        changePos.y = isPositiveY ? changePos.y > movePosition.y ? movePosition.y : changePos.y : changePos.y < movePosition.y ? movePosition.y : changePos.y;
 
         if (moveMode == MoveMode.local)
         {
